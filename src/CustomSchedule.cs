@@ -27,6 +27,13 @@ namespace PELDEBEX.Library.Schedule
         }
 
         /// <summary>
+        /// Runs against the system clock.
+        /// </summary>
+        public CustomSchedule(DateTime taskDate, Time time) : this(taskDate, time, new SystemDateTime())
+        {
+        }
+
+        /// <summary>
         /// Get or Set 任务执行时间
         /// </summary>
         public DateTime TaskTime

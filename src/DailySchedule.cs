@@ -39,6 +39,13 @@ namespace PELDEBEX.Library.Schedule
         }
 
         /// <summary>
+        /// Runs against the system clock.
+        /// </summary>
+        public DailySchedule(Time time) : this(time, new SystemDateTime())
+        {
+        }
+
+        /// <summary>
         /// 获取或设置 任务当天时间
         /// </summary>
         public Time Time

@@ -22,6 +22,13 @@ namespace PELDEBEX.Library.Schedule
         }
 
         /// <summary>
+        /// Runs against the system clock.
+        /// </summary>
+        public MonthlySchedule(Time time, IList<int> day) : this(time, day, new SystemDateTime())
+        {
+        }
+
+        /// <summary>
         /// 获取或设置 任务执行的天集合
         /// </summary>
         public IList<int> Days

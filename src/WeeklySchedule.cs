@@ -23,6 +23,13 @@ namespace PELDEBEX.Library.Schedule
         }
 
         /// <summary>
+        /// Runs against the system clock.
+        /// </summary>
+        public WeeklySchedule(Time time, IList<DayOfWeek> dayOfWeeks) : this(time, dayOfWeeks, new SystemDateTime())
+        {
+        }
+
+        /// <summary>
         /// 获取或设置 执行任务的周集合
         /// </summary>
         public IList<DayOfWeek> DayOfWeeks

@@ -22,6 +22,13 @@ namespace PELDEBEX.Library.Schedule
         }
 
         /// <summary>
+        /// Runs against the system clock.
+        /// </summary>
+        public YearlySchedule(Time time, IList<DateTime> dates) : this(time, dates, new SystemDateTime())
+        {
+        }
+
+        /// <summary>
         /// 获取或设置 执行任务的Datetime集合
         /// </summary>
         public IList<DateTime> Dates
