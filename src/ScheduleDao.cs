@@ -47,6 +47,13 @@ namespace PELDEBEX.Library.Schedule
             m_guid = guid;
         }
 
+        /// <summary>
+        /// Keeps the jobs in the given JSON file, with new Ids from the system.
+        /// </summary>
+        public ScheduleDao(string scheduleFilePath) : this(scheduleFilePath, new SystemGuid())
+        {
+        }
+
         public Guid Add(IScheduleTask<TData> scheduleTask)
         {
             var newList = new List<IScheduleTask<TData>>();
