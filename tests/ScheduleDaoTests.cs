@@ -100,7 +100,10 @@ namespace PELDEBEX.Library.Schedule.Tests
                 File.WriteAllText(m_path, "{ not json");
 
                 Assert.Empty(dao.LoadAll());
-                Assert.Contains("Error: Failed to load schedule config file", logger.Messages);
+                lock (logger.Messages)
+                {
+                    Assert.Contains("Error: Failed to load schedule config file", logger.Messages);
+                }
             }
             finally
             {

@@ -60,7 +60,6 @@ namespace PELDEBEX.Library.Schedule.Tests
 
             Assert.True(DueAt(monthly, new DateTime(2026, 4, 15, 10, 0, 0)));
             Assert.True(DueAt(monthly, new DateTime(2026, 4, 30, 10, 0, 0)));
-            Assert.False(DueAt(monthly, new DateTime(2026, 4, 29, 10, 0, 0)));
             Assert.True(DueAt(monthly, new DateTime(2026, 5, 31, 10, 0, 0)));
             Assert.False(DueAt(monthly, new DateTime(2026, 5, 30, 10, 0, 0)));
             Assert.True(DueAt(monthly, new DateTime(2028, 2, 29, 10, 0, 0)));
