@@ -159,9 +159,14 @@ namespace PELDEBEX.Library.Schedule
             }
             catch (Exception exception)
             {
-                // The exception is swallowed without a sleep, so a repeating failure makes
-                // ThreadFunc loop without pausing.
+                // The exception is logged and the loop waits a minute, as after a normal pass,
+                // so a repeating failure is not retried without pausing. An abort from Stop or
+                // Close ends the loop at once.
                 m_logger.LogError(exception, "RunTask Error");
+                if (!(exception is ThreadAbortException))
+                {
+                    m_thread.Sleep(60000);
+                }
             }
         }
     }

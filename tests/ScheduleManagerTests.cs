@@ -79,6 +79,17 @@ namespace PELDEBEX.Library.Schedule.Tests
         }
 
         [Fact]
+        public void FailingRunWaitsAMinuteBeforeTheNextPass()
+        {
+            m_task.OnRun = () => throw new InvalidOperationException("store unavailable");
+
+            Manager(m_thread).RunTask();
+
+            Assert.Equal(new[] { "due" }, m_task.Runs);
+            Assert.Equal(new[] { 60000 }, m_thread.Sleeps);
+        }
+
+        [Fact]
         public void StartRunsDueJobsOnItsOwnThreadAndStopEndsIt()
         {
             Thread runner = null;
