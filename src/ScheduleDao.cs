@@ -120,8 +120,7 @@ namespace PELDEBEX.Library.Schedule
                 try
                 {
                     // A missing file gives an empty list. A read or parse failure is logged and
-                    // also returns an empty list, so a later Add or Update would overwrite the
-                    // unreadable file with only the new contents.
+                    // thrown on, so Add, Update or Delete never overwrite an unreadable file.
                     return
                         File.Exists(m_scheduleFilePath)
                             ? JsonUtils.FromJsonFile<IList<ScheduleTask<TData>>>(m_scheduleFilePath, new ScheduleJsonConverter()).Cast<IScheduleTask<TData>>().ToList()
@@ -130,7 +129,7 @@ namespace PELDEBEX.Library.Schedule
                 catch (Exception exception)
                 {
                     m_logger.LogError(exception, "Failed to load schedule config file");
-                    return new List<IScheduleTask<TData>>();
+                    throw;
                 }
             }
         }

@@ -4,6 +4,8 @@ namespace PELDEBEX.Library.Schedule.Tests
     using System.IO;
     using System.Linq;
 
+    using Newtonsoft.Json;
+
     using Utils.Common;
 
     using Xunit;
@@ -87,7 +89,7 @@ namespace PELDEBEX.Library.Schedule.Tests
         }
 
         [Fact]
-        public void MissingOrUnreadableFileGivesNoJobs()
+        public void MissingFileGivesNoJobsAndUnreadableFileIsNotOverwritten()
         {
             var logger = new RecordingLogger();
             var previous = AppLogger.LoggerFactory;
@@ -99,7 +101,9 @@ namespace PELDEBEX.Library.Schedule.Tests
 
                 File.WriteAllText(m_path, "{ not json");
 
-                Assert.Empty(dao.LoadAll());
+                Assert.ThrowsAny<JsonException>(() => dao.LoadAll());
+                Assert.ThrowsAny<JsonException>(() => dao.Add(Job(new DailySchedule(new Time(8, 0)), "new")));
+                Assert.Equal("{ not json", File.ReadAllText(m_path));
                 lock (logger.Messages)
                 {
                     Assert.Contains("Error: Failed to load schedule config file", logger.Messages);
