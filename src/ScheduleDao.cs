@@ -56,53 +56,62 @@ namespace PELDEBEX.Library.Schedule
 
         public Guid Add(IScheduleTask<TData> scheduleTask)
         {
-            var newList = new List<IScheduleTask<TData>>();
-            var list = LoadAll();
-            // A fresh Id is always assigned and any incoming Id is overwritten. LastRunTime is
-            // reset so the first due window is not suppressed.
-            scheduleTask.Id = m_guid.NewGuid();
-            scheduleTask.LastRunTime = DateTime.MinValue;
-            newList.AddRange(list);
-            newList.Add(scheduleTask);
-            SaveToFile(newList);
-            return scheduleTask.Id;
+            lock (m_lockObject)
+            {
+                var newList = new List<IScheduleTask<TData>>();
+                var list = LoadAll();
+                // A fresh Id is always assigned and any incoming Id is overwritten. LastRunTime is
+                // reset so the first due window is not suppressed.
+                scheduleTask.Id = m_guid.NewGuid();
+                scheduleTask.LastRunTime = DateTime.MinValue;
+                newList.AddRange(list);
+                newList.Add(scheduleTask);
+                SaveToFile(newList);
+                return scheduleTask.Id;
+            }
         }
 
         public void Update(IScheduleTask<TData> scheduleTask)
         {
-            var list = LoadAll();
-            for (var index = 0; index < list.Count; ++index)
+            lock (m_lockObject)
             {
-                // Every entry with a matching Id is replaced. If no entry matches, the file is
-                // rewritten unchanged.
-                if (list[index].Id == scheduleTask.Id)
+                var list = LoadAll();
+                for (var index = 0; index < list.Count; ++index)
                 {
-                    list[index] = scheduleTask;
+                    // Every entry with a matching Id is replaced. If no entry matches, the file is
+                    // rewritten unchanged.
+                    if (list[index].Id == scheduleTask.Id)
+                    {
+                        list[index] = scheduleTask;
+                    }
                 }
-            }
 
-            SaveToFile(list);
+                SaveToFile(list);
+            }
         }
 
         public void Delete(Guid id)
         {
-            var flag = false;
-            var list = LoadAll();
-            // Only the last entry with this Id is removed. The file is written only if something
-            // was removed.
-            for (var index = list.Count - 1; index >= 0; --index)
+            lock (m_lockObject)
             {
-                if (list[index].Id == id)
+                var flag = false;
+                var list = LoadAll();
+                // Only the last entry with this Id is removed. The file is written only if something
+                // was removed.
+                for (var index = list.Count - 1; index >= 0; --index)
                 {
-                    list.RemoveAt(index);
-                    flag = true;
-                    break;
+                    if (list[index].Id == id)
+                    {
+                        list.RemoveAt(index);
+                        flag = true;
+                        break;
+                    }
                 }
-            }
 
-            if (flag)
-            {
-                SaveToFile(list);
+                if (flag)
+                {
+                    SaveToFile(list);
+                }
             }
         }
 
@@ -113,8 +122,8 @@ namespace PELDEBEX.Library.Schedule
 
         public IList<IScheduleTask<TData>> LoadAll()
         {
-            // The lock covers only each single read or write. A load, modify and save sequence
-            // such as Add or Update is not atomic across threads.
+            // The lock is also held by Add, Update and Delete across their load, modify and save,
+            // so each of them is atomic across threads.
             lock (m_lockObject)
             {
                 try

@@ -3,6 +3,7 @@ namespace PELDEBEX.Library.Schedule.Tests
     using System;
     using System.IO;
     using System.Linq;
+    using System.Threading;
 
     using Newtonsoft.Json;
 
@@ -86,6 +87,24 @@ namespace PELDEBEX.Library.Schedule.Tests
             dao.Delete(first);
 
             Assert.Equal(new[] { second }, dao.LoadAll().Select(loaded => loaded.Id));
+        }
+
+        [Fact]
+        public void AddsFromTwoThreadsKeepEveryJob()
+        {
+            var dao = new ScheduleDao<string>(m_path);
+            var threads = Enumerable.Range(0, 2).Select(thread => new Thread(() =>
+            {
+                for (var job = 0; job < 100; job++)
+                {
+                    dao.Add(Job(new DailySchedule(new Time(8, 0)), $"{thread}.{job}"));
+                }
+            })).ToList();
+
+            threads.ForEach(thread => thread.Start());
+            threads.ForEach(thread => thread.Join());
+
+            Assert.Equal(200, dao.LoadAll().Count);
         }
 
         [Fact]
