@@ -16,7 +16,7 @@ namespace PELDEBEX.Library.Schedule
         /// <summary>
         /// 任务执行时间
         /// </summary>
-        private DateTime M_taskTime;
+        private DateTime m_taskTime;
 
         public CustomSchedule(DateTime taskDate, Time time, IDateTime dateTime)
         {
@@ -38,9 +38,9 @@ namespace PELDEBEX.Library.Schedule
         /// </summary>
         public DateTime TaskTime
         {
-            get => M_taskTime;
+            get => m_taskTime;
 
-            set => M_taskTime = value;
+            set => m_taskTime = value;
         }
 
         /// <summary>
