@@ -94,7 +94,7 @@ namespace PELDEBEX.Library.Schedule
         {
             lock (m_lockObject)
             {
-                var flag = false;
+                var removed = false;
                 var list = LoadAll();
                 // Only the last entry with this Id is removed. The file is written only if something
                 // was removed.
@@ -103,12 +103,12 @@ namespace PELDEBEX.Library.Schedule
                     if (list[index].Id == id)
                     {
                         list.RemoveAt(index);
-                        flag = true;
+                        removed = true;
                         break;
                     }
                 }
 
-                if (flag)
+                if (removed)
                 {
                     SaveToFile(list);
                 }
