@@ -45,12 +45,12 @@ namespace PELDEBEX.Library.Schedule
 
         protected override DateTime ScheduleTime(DateTime now)
         {
-            foreach (var item in Days)
+            foreach (var day in Days)
             {
                 // Days are clamped to the month's length, so a 31 fires on the 30th in April and
                 // on the 28th or 29th in February. Duplicates such as 30 and 31 both map to the
                 // same day and match once, because the first hit returns.
-                var adjustDay = GetAdjustDay(now, item);
+                var adjustDay = GetAdjustDay(now, day);
                 if (adjustDay == now.Day)
                 {
                     return new DateTime(now.Year, now.Month, adjustDay, Time.Hour, Time.Minute, Time.Second);

@@ -44,17 +44,17 @@ namespace PELDEBEX.Library.Schedule
         /// <inheritdoc />
         protected override DateTime ScheduleTime(DateTime now)
         {
-            foreach (var item in Dates)
+            foreach (var date in Dates)
             {
                 // Only February is clamped, so 29 February becomes the 28th in non-leap years. A
                 // stored day of 31 in a 30-day month never matches, because now.Day never reaches
                 // 31.
-                var adjustDay = GetAdjustDay(now, item.Day);
+                var adjustDay = GetAdjustDay(now, date.Day);
                 // Only month and day are compared, and the year of each stored date is ignored.
-                if (now.Day == adjustDay && now.Month == item.Month)
+                if (now.Day == adjustDay && now.Month == date.Month)
                 {
                     // The year is taken from now, so the date recurs every year.
-                    return new DateTime(now.Year, item.Month, adjustDay, Time.Hour, Time.Minute, Time.Second);
+                    return new DateTime(now.Year, date.Month, adjustDay, Time.Hour, Time.Minute, Time.Second);
                 }
             }
 
