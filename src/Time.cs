@@ -45,19 +45,19 @@ namespace PELDEBEX.Library.Schedule
         /// <param name="time"></param>
         public Time(string time)
         {
-            var array = time.Split(':');
+            var parts = time.Split(':');
             // A string with no colon leaves all fields at 0. Non-numeric parts throw
             // FormatException. No range is checked, so values like 25 fail only later when
             // building a DateTime.
-            if (array.Length > 1)
+            if (parts.Length > 1)
             {
-                Hour = Convert.ToInt32(array[0]);
-                Minute = Convert.ToInt32(array[1]);
+                Hour = Convert.ToInt32(parts[0]);
+                Minute = Convert.ToInt32(parts[1]);
             }
 
-            if (array.Length > 2)
+            if (parts.Length > 2)
             {
-                Second = Convert.ToInt32(array[2]);
+                Second = Convert.ToInt32(parts[2]);
             }
         }
 
