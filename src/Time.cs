@@ -121,8 +121,7 @@ namespace PELDEBEX.Library.Schedule
                 return false;
             }
 
-            var time = (Time)obj;
-            return Equals(time);
+            return Equals((Time)obj);
         }
 
         /// <inheritdoc />
